@@ -7,9 +7,9 @@ namespace Pellelix.QuickIntegrationKit.Tests
 {
 	public class JobTests
 	{
-		private static PellelixObject Make(Type type)
+		private static IInternalPellelixObject Make(Type type)
 		{
-			return new PellelixObject(null, QikFramework.MakePellelixObjectType(type));
+			return QikFramework.MakeInternalPellelixObject(QikFramework.MakePellelixObjectType(type));
 		}
 
 		[Fact]
@@ -107,6 +107,22 @@ namespace Pellelix.QuickIntegrationKit.Tests
 				() => Make(typeof(SampleActivity)).Execute(new RecordingRequest("Count", "abc"), new RecordingResponse()));
 
 			Assert.StartsWith("Failed to set input 'Count'. Reason: ", e.Message);
+		}
+
+		[Fact]
+		public void MonitorRunsAtOnceThenNotBeforeItsIntervalKeepingItsInputs()
+		{
+			var monitor = Make(typeof(SampleMonitor));
+			var first = new RecordingResponse();
+			var second = new RecordingResponse();
+
+			DateTime started = DateTime.UtcNow;
+			monitor.Execute(new RecordingRequest("Word", "one"), first);
+			Assert.Equal(new[] { "Seen=one" }, first.Published);
+			monitor.Execute(new RecordingRequest("Word", "two"), second);
+
+			Assert.True(DateTime.UtcNow - started >= TimeSpan.FromSeconds(1));
+			Assert.Equal(new[] { "Seen=one" }, second.Published);
 		}
 
 		[Fact]

@@ -224,6 +224,19 @@ namespace Pellelix.QuickIntegrationKit.Framework.Core
             return new PellelixObject(obj, MakePellelixObjectType(obj.GetType()));
         }
 
+        /// <summary>
+        /// What a host calls for each type GetObjectTypes returns. Both are made with no instance,
+        /// so the first Execute creates the object and sets its configuration and inputs.
+        /// </summary>
+        public static IInternalPellelixObject MakeInternalPellelixObject(PellelixObjectType objectType)
+        {
+            if (objectType.IsMonitor)
+            {
+                return new PellelixMonitor(null, objectType);
+            }
+            return new PellelixObject(null, objectType);
+        }
+
         public static PellelixObjectType MakePellelixObjectType(Type type)
         {
             PellelixObjectType objectType = new PellelixObjectType(type);
