@@ -707,7 +707,7 @@ namespace Pellelix.QuickIntegrationKit.Framework.Core
 					String.Format("The {0} {1} should include the attribute {2}.",
 					              member.MemberType == System.Reflection.MemberTypes.TypeInfo
 					              	? "type"
-					              	: System.Reflection.MemberTypes.TypeInfo.ToString(), member.Name, attributeName));
+					              	: member.MemberType.ToString(), member.Name, attributeName));
 			}
 		}
 
