@@ -876,11 +876,13 @@ namespace Pellelix.QuickIntegrationKit.Framework.Core
 		/// Each filter kind exposes a fixed set of relation flags. The values are combined Relation
 		/// bits chosen per output type.
 		/// </summary>
-		private const Relation DateTimeFilterRelations = (Relation)390;
+		private const Relation DateTimeFilterRelations = Relation.EqualTo | Relation.NotEqualTo | Relation.Before | Relation.After;
 
-		private const Relation NumberFilterRelations = (Relation)126;
+		private const Relation NumberFilterRelations = Relation.EqualTo | Relation.NotEqualTo | Relation.LessThan
+			| Relation.LessThanOrEqualTo | Relation.GreaterThan | Relation.GreaterThanOrEqualTo;
 
-		private const Relation StringFilterRelations = (Relation)32262;
+		private const Relation StringFilterRelations = Relation.EqualTo | Relation.NotEqualTo | Relation.Contains
+			| Relation.DoesNotContain | Relation.StartsWith | Relation.EndsWith | Relation.Matches | Relation.DoesNotMatch;
 
 		private readonly PellelixDesigner _designer;
 
