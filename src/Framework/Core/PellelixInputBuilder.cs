@@ -42,9 +42,9 @@ namespace Pellelix.QuickIntegrationKit.Framework.Core {
         }
 
         public IPellelixInput WithEnumBrowser(Type enumType) {
-            // Enum.GetNames throws for a non-enum type; the cast passes the names as the option
-            // array itself.
-            return WithListBrowser((object[])Enum.GetNames(enumType));
+            // Enum.GetNames throws for a non-enum type; the names are passed as the option array
+            // itself.
+            return WithListBrowser(Enum.GetNames(enumType));
         }
 
         public PellelixInputBuilder WithBrowser(BrowserStyle browserStyle) {

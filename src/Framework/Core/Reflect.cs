@@ -211,10 +211,8 @@ namespace Pellelix.QuickIntegrationKit.Framework.Core
                 return false;
             }
             Type attributeType = attribute.GetType();
-            bool b =
-                (attributeType.FullName.Equals(typeName) ||
+            return (attributeType.FullName.Equals(typeName) ||
                 InheritsFrom(attributeType, typeName));
-            return b;
         }
 
         /// <summary>
