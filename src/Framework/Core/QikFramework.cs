@@ -210,8 +210,7 @@ namespace Pellelix.QuickIntegrationKit.Framework.Core
 
         public static PellelixObjectMethod MakePellelixObjectMethod(MethodInfo method)
         {
-            PellelixObjectMethod objectMethod = new PellelixObjectMethod(method);
-            return objectMethod;
+            return new PellelixObjectMethod(method);
         }
 
         public static PellelixObject MakePellelixObject(Type type)
